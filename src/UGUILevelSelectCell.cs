@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class UGUILevelSelectCell : MonoBehaviour
+{
+	[SerializeField]
+	UGUILevelSelectItem[] 		mItemArray;
+
+	void Start()
+	{		
+	}
+
+	private void OnEnable()
+	{
+	}
+
+	private void OnDisable()
+	{
+	}
+
+
+	private void OnDestroy()
+	{
+		for (int i = 0; i < mItemArray.Length; i++) {
+			mItemArray [i] = null;
+		}
+		mItemArray = null;
+	}
+	
+	public void SetDisplay(int iIndex, LevelItemData levelItem)
+	{
+		if (iIndex < mItemArray.Length) {
+			mItemArray [iIndex].SetDisplay (levelItem);
+		}
+	}
+
+	void ScrollCellIndex(int idx)
+	{
+		int iMaxIndex		= UGUIConfig.s_Level_Limit - idx;
+		int curBaseNum 		= iMaxIndex * 8;
+
+		int curMapID = PlayerPrefs.GetInt ("_CUR_LEVEL_", 1);
+		for (int i = 0; i < 8; ++i) {
+			int curLevelNum = curBaseNum + i + 1;
+					
+			string level  = PlayerPrefs.GetString ("_LEVEL_PASS_TIME_" + curLevelNum, string.Empty);
+
+			LevelItemData itemData 	= new LevelItemData ();
+			itemData.bPass 			= (curLevelNum < curMapID) ? true : false;
+			itemData.iLevelNum 		= curLevelNum;
+			itemData.strTime 		= level;
+			itemData.iCurLevelNum 	= curMapID;
+			SetDisplay (i, itemData);
+
+
+		}
+		string objName 		= "Cell " + idx.ToString ();
+		gameObject.name 	= objName;
+	}
+}

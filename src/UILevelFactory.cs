@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class UILevelFactory : MonoBehaviour
+{
+    #region Unity Interface
+    void OnDestroy()
+    {
+
+    }
+
+    public void SetDisplay()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void OnBackEvent()
+    {
+        gameObject.SetActive(false);
+
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_HomeEvent, null);
+    }
+    #endregion
+}

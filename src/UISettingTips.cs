@@ -1,0 +1,122 @@
+using UnityEngine;
+
+public class UISettingTips : MonoBehaviour
+{
+    public delegate void HandleCallbackDelegate();
+
+    #region Unity Interface
+    public UISprite mBkg;
+    public GameObject[] mBtnArray;
+    public UISprite[] mHomeBtnSpriteArray;
+
+    public HandleCallbackDelegate OnHomeCallback = null;
+    public HandleCallbackDelegate OnNextCallback = null;
+
+    void OnDestroy()
+    {
+        mBkg = null;
+        for (int iIndex = 0; iIndex < mBtnArray.Length; iIndex++)
+        {
+            mBtnArray[iIndex] = null;
+        }
+        mBtnArray = null;
+        OnHomeCallback = null;
+        OnNextCallback = null;
+
+        for (int iIndex = 0; iIndex < mHomeBtnSpriteArray.Length; iIndex++)
+        {
+            mHomeBtnSpriteArray[iIndex] = null;
+        }
+        mHomeBtnSpriteArray = null;
+    }
+
+    public void SetDisplay()
+    {
+        LMMonoSignleton<SoundManager>.GetInstance().PlaySoud(enSound.KEY_SHOW);
+
+        mBkg.transform.localScale = new Vector3(1, 0, 1);
+
+        gameObject.SetActive(true);
+
+        mBkg.width = LMUITools.Instance.m_realWidth;
+
+        for (int iIndex = 0; iIndex < mHomeBtnSpriteArray.Length; iIndex++)
+        {
+            mHomeBtnSpriteArray[iIndex].width = LMUITools.Instance.m_realWidth;
+        }
+
+        TweenScale TweenObj = TweenScale.Begin(mBkg.gameObject, 0.3f, new Vector3(1, 0, 1));
+        TweenObj.to = new Vector3(1, 1, 1);
+
+        EventDelegate.Remove(TweenObj.onFinished, OnEndFinished);
+        EventDelegate.Add(TweenObj.onFinished, OnStartFinished);
+    }
+
+    void OnStartFinished()
+    {
+        mBkg.transform.localScale = new Vector3(1, 1, 1);
+
+        for (int iIndex = 0; iIndex < mBtnArray.Length; iIndex++)
+        {
+            TweenAlpha TweenHomeObj = TweenAlpha.Begin(mBtnArray[iIndex], 0.4f, 0f);
+            TweenHomeObj.to = 1;
+        }
+    }
+
+    public void OnBackEvent()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public void OnBack()
+    {
+        for (int iIndex = 0; iIndex < mBtnArray.Length; iIndex++)
+        {
+            TweenAlpha TweenHomeObj = TweenAlpha.Begin(mBtnArray[iIndex], 0.3f, 1f);
+            TweenHomeObj.to = 0;
+        }
+
+        TweenScale TweenObj = TweenScale.Begin(mBkg.gameObject, 0.3f, new Vector3(1, 1, 1));
+        TweenObj.to = new Vector3(1, 0, 1);
+
+        EventDelegate.Remove(TweenObj.onFinished, OnStartFinished);
+        EventDelegate.Add(TweenObj.onFinished, OnEndFinished);
+    }
+
+    void OnEndFinished()
+    {
+        gameObject.SetActive(false);
+
+        if (OnNextCallback != null)
+        {
+            OnNextCallback();
+        }
+
+        if (OnHomeCallback != null)
+        {
+            OnHomeCallback();
+        }
+    }
+
+    public void OnHomeEvent()
+    {
+        OnHomeCallback = HandleHomeEvent;
+        OnNextCallback = null;
+        OnBack();
+
+        LMMonoSignleton<SoundManager>.GetInstance().PlaySoud(enSound.KEY_SHOW);
+    }
+
+    void HandleHomeEvent()
+    {
+        OnHomeCallback = null;
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_HomeEvent, null);
+    }
+
+    void HandleNextEvent()
+    {
+        OnNextCallback = null;
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_NextEvent, null);
+    }
+    #endregion
+}

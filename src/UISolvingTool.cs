@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class UISolvingTool : MonoBehaviour {
+
+    #region Unity Interface
+    void OnDestroy()
+    {
+
+    }
+
+    public void SetDisplay()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void OnBackEvent()
+    {
+        gameObject.SetActive(false);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_HomeEvent,null);
+    }
+    #endregion
+}

@@ -33,11 +33,11 @@ public class Boot : LMMonoSignleton<Boot>
         {
             // The lookup here never creates the manager, so teardown does not spawn a new one.
             // These five removals match the five subscriptions in Awake.
-            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)enGameMenuItemEvent.EnterStartMenu, HandleEnterStartGameMenuEvent);
-            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)enGameMenuItemEvent.Start, HandleStartGameMenuEvent);
-            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)enGameMenuItemEvent.AnimationFinish, HandleAnimationFinishEvent);
-            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)enGameMenuItemEvent.Home, HandleHomeEvent);
-            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)enGameMenuItemEvent.Next, HandleNextEvent);
+            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_ENTER_STARTGAMEMENU, HandleEnterStartGameMenuEvent);
+            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_STARTGAMEMENU, HandleStartGameMenuEvent);
+            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_ANIMATION_FINISH, HandleAnimationFinishEvent);
+            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_HOME, HandleHomeEvent);
+            GlobalEventManager.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_NEXT, HandleNextEvent);
         }
 
         mUIGameMenu         = null;
@@ -58,11 +58,11 @@ public class Boot : LMMonoSignleton<Boot>
     {
         // Handlers are registered in Awake, before Start shows the menu, so menu events raised
         // from then on reach them.
-        GlobalEventManager.GetInstance().SubscribeEvent((int)enGameMenuItemEvent.EnterStartMenu, HandleEnterStartGameMenuEvent);
-        GlobalEventManager.GetInstance().SubscribeEvent((int)enGameMenuItemEvent.Start, HandleStartGameMenuEvent);
-        GlobalEventManager.GetInstance().SubscribeEvent((int)enGameMenuItemEvent.AnimationFinish, HandleAnimationFinishEvent);
-        GlobalEventManager.GetInstance().SubscribeEvent((int)enGameMenuItemEvent.Home, HandleHomeEvent);
-        GlobalEventManager.GetInstance().SubscribeEvent((int)enGameMenuItemEvent.Next, HandleNextEvent);
+        GlobalEventManager.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_ENTER_STARTGAMEMENU, HandleEnterStartGameMenuEvent);
+        GlobalEventManager.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_STARTGAMEMENU, HandleStartGameMenuEvent);
+        GlobalEventManager.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_ANIMATION_FINISH, HandleAnimationFinishEvent);
+        GlobalEventManager.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_HOME, HandleHomeEvent);
+        GlobalEventManager.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_NEXT, HandleNextEvent);
         // Run in Awake so the localization and sound managers exist before any Start, such as
         // LocTextScript reading its label.
         GameRes.Init();

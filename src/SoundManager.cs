@@ -75,6 +75,12 @@ public class SoundManager : LMMonoSignleton<SoundManager>
 	/// <param name="bMute">If set to <c>true</c> b mute.</param>
 	public void MuteBackground(bool bMute)
 	{
+		AudioSource bkgSource = GetComponent<AudioSource> ();
+		if (bkgSource == null)
+		{
+			bkgSource = gameObject.AddComponent<AudioSource> ();
+		}
+		bkgSource.mute = bMute;
 	}
 	
 	

@@ -21,6 +21,7 @@ public class UGUIBoot : LMMonoSignleton<UGUIBoot>
 		GameRes.Init ();
 		GameManager.Init ();
 		LMMonoSignleton <IAPManager>.GetInstance ().InitIAP ();
+		LMMonoSignleton <AdsManager>.GetInstance ().InitAds ();
 
 		SceneManager.LoadSceneAsync ("UIHome");
 	}

@@ -48,8 +48,8 @@ public class UGUIHome : MonoBehaviour
     [DllImport("__Internal")]
     private static extern int do_Share(string title, string msg);
 
-    private string mStrPreUrlDirectory = "https://downloads.sudoku-app.example/Download";
-    private string mStrRealUrlDirectory = "https://downloads.sudoku-app.example/Download";
+    [SerializeField] private string mStrPreUrlDirectory = "https://downloads.sudoku-app.example/Download";
+    [SerializeField] private string mStrRealUrlDirectory = "https://downloads.sudoku-app.example/Download";
 
     private int _Index_Temp = 0;
 
@@ -79,6 +79,8 @@ public class UGUIHome : MonoBehaviour
         SetBkg(iIndex);
 
         mBkgImage.sprite = Resources.Load<Sprite>("bkg/" + iIndex);
+
+        Social.localUser.Authenticate(ProcessAuthentication);
     }
 
     void ProcessAuthentication(bool success) {

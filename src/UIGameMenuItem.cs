@@ -67,7 +67,7 @@ public class UIGameMenuItem : MonoBehaviour {
             EventArgs_EventGameMenuInfo info = new EventArgs_EventGameMenuInfo();
             info.mType = mOpenType;
 
-            LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.Game_OpenMenu, info);
+            LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_ANIMATION_FINISH, info);
         }
     }
 
@@ -76,6 +76,6 @@ public class UIGameMenuItem : MonoBehaviour {
         EventArgs_EventGameMenuInfo info = new EventArgs_EventGameMenuInfo();
         info.mType = mGameMenuItemType;
 
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.Menu_ClickMenu, info);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_STARTGAMEMENU, info);
     }
 }

@@ -99,13 +99,13 @@ public class UIInfoTips : MonoBehaviour
     void HandleHomeEvent()
     {
         OnHomeCallback = null;
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_HomeEvent, null);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_HOME, null);
     }
 
     void HandleNextEvent()
     {
         OnNextCallback = null;
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_NextEvent, null);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_NEXT, null);
     }
 
     #endregion

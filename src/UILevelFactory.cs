@@ -17,7 +17,7 @@ public class UILevelFactory : MonoBehaviour
     {
         gameObject.SetActive(false);
 
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_HomeEvent, null);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_HOME, null);
     }
     #endregion
 }

@@ -100,7 +100,7 @@ public class UIResultTips : MonoBehaviour
     void HandleHomeEvent()
     {
         OnHomeCallback = null;
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_HomeEvent, null);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_HOME, null);
     }
 
     public void OnNextEvent()
@@ -113,7 +113,7 @@ public class UIResultTips : MonoBehaviour
     void HandleNextEvent()
     {
         OnNextCallback = null;
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_NextEvent, null);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_NEXT, null);
     }
 
     #endregion

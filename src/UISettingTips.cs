@@ -110,13 +110,13 @@ public class UISettingTips : MonoBehaviour
     void HandleHomeEvent()
     {
         OnHomeCallback = null;
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_HomeEvent, null);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_HOME, null);
     }
 
     void HandleNextEvent()
     {
         OnNextCallback = null;
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_NextEvent, null);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_NEXT, null);
     }
     #endregion
 }

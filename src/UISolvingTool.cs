@@ -16,7 +16,7 @@ public class UISolvingTool : MonoBehaviour {
     public void OnBackEvent()
     {
         gameObject.SetActive(false);
-        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)enUIEventType.UI_HomeEvent,null);
+        LMMonoSignleton<GlobalEventManager>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_HOME,null);
     }
     #endregion
 }

@@ -134,7 +134,7 @@ public static class Program
 			{
 				case Text t: sb.Append(" \"" + t.text + "\""); break;
 				case UILabel l: sb.Append(" \"" + l.text + "\""); break;
-				case UISprite s: sb.Append(" sprite=" + s.spriteName); break;
+				case UISprite s: if (!string.IsNullOrEmpty(s.spriteName)) sb.Append(" sprite=" + s.spriteName); break;
 				case Image i: if (i.sprite != null) sb.Append(" sprite=" + i.sprite.name); break;
 				case InputField f: sb.Append(" input=\"" + f.text + "\""); break;
 				case Button _: sb.Append(" [button]"); break;
@@ -143,6 +143,7 @@ public static class Program
 			if (c is Graphic g && g.color != Color.white) sb.Append(" color=" + g.color);
 			if (c is UIWidget w && w.alpha < 1f) sb.Append(" alpha=" + w.alpha.ToString("0.##"));
 		}
+		if (go.transform.localPosition != Vector3.zero) sb.Append(" pos=" + go.transform.localPosition);
 		if (go.transform.localScale != Vector3.one) sb.Append(" scale=" + go.transform.localScale);
 		sb.Append("\n");
 		for (int i = 0; i < go.transform.childCount; i++) Show(go.transform.GetChild(i).gameObject, iDepth + 1, sb);

@@ -85,7 +85,7 @@ public class UGUILevelSelect : MonoBehaviour
 			Transform contentTrans = scrollRect.content.transform;
 			if (contentTrans != null) {
 				int cnt = curMapID / 8;
-				int remain = iMax - cnt * 8;
+				int remain = curMapID - cnt * 8;
 				if (remain > 0) {
 					cnt += 1;
 				}

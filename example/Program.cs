@@ -38,7 +38,7 @@ public static class Program
 		string strVerb = words[0];
 		if (strVerb == "show") return Show();
 		if (strVerb == "wait") { EngineLoop.Run(float.Parse(words[1])); return ""; }
-		GameObject target = words.Count > 1 ? Find(words[1]) : null;
+		GameObject target = words.Count > 1 ? Find(words[1]) ?? (strVerb == "send" ? Find(words[1], true) : null) : null;
 		if (strVerb == "click" && target == null && GUILayout.mLabels.Contains(words[1])) GUILayout.Click(words[1]);
 		else if (target == null) return "No active object " + (words.Count > 1 ? words[1] : "") + "\n";
 		else if (strVerb == "click") Click(target);
@@ -92,12 +92,12 @@ public static class Program
 
 	static void LogCall(string strName, object[] args) { Console.WriteLine("callback " + strName + "(" + string.Join(", ", args.Select(a => a ?? "null")) + ")"); }
 
-	/// <summary>An active object by name or path end; NAME#k takes the k-th; else the button around a shown text.</summary>
-	public static GameObject Find(string strName)
+	/// <summary>An active object (bInactive: any) by name or path end; NAME#k takes the k-th; else the button around a shown text.</summary>
+	public static GameObject Find(string strName, bool bInactive = false)
 	{
 		string[] parts = strName.Split('#');
 		List<GameObject> all = new List<GameObject>();
-		foreach (GameObject go in EngineLoop.Roots()) Collect(go, all);
+		foreach (GameObject go in EngineLoop.Roots()) Collect(go, all, bInactive);
 		List<GameObject> found = all.Where(go => go.name == parts[0] || EngineLoop.PathOf(go).EndsWith("/" + parts[0])).ToList();
 		int iIndex = parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0;
 		if (found.Count > iIndex) return found[iIndex];
@@ -108,11 +108,11 @@ public static class Program
 		return null;
 	}
 
-	static void Collect(GameObject go, List<GameObject> all)
+	static void Collect(GameObject go, List<GameObject> all, bool bInactive)
 	{
-		if (!go.activeInHierarchy) return;
+		if (!go.activeInHierarchy && !bInactive) return;
 		all.Add(go);
-		for (int i = 0; i < go.transform.childCount; i++) Collect(go.transform.GetChild(i).gameObject, all);
+		for (int i = 0; i < go.transform.childCount; i++) Collect(go.transform.GetChild(i).gameObject, all, bInactive);
 	}
 
 	/// <summary>The active objects, one a line, with what they show.</summary>

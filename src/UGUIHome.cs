@@ -65,7 +65,7 @@ public class UGUIHome : MonoBehaviour
             mSettingCanvasMusicText.text = LMMonoSignleton<LocManager>.GetInstance().GetText(enLanguage.KEY_HOME_SETTING_MUSICOFF);
         }
 
-        int iSound = PlayerPrefs.GetInt("_SOUND_", 0);
+        int iSound = PlayerPrefs.GetInt("_SOUND_", 1);
         if (iSound == 0)
         {
             mSettingCanvasSoundText.text = LMMonoSignleton<LocManager>.GetInstance().GetText (enLanguage.KEY_HOME_SETTING_SOUNDON);
@@ -488,7 +488,7 @@ public class UGUIHome : MonoBehaviour
     private void HandleSettingCanvasSoundEvent()
     {
         LMMonoSignleton<SoundManager>.GetInstance().PlaySoud(enSound.KEY_BTN_TAP);
-        int iSound = PlayerPrefs.GetInt("_SOUND_", 0);
+        int iSound = PlayerPrefs.GetInt("_SOUND_", 1);
         if (iSound == 0)
         {
             PlayerPrefs.SetInt("_SOUND_", 1);

@@ -43,13 +43,13 @@ public class UGUIAppTests
 	{
 		Home();
 		R("click mSettingButton");
-		Assert.Equal("Sound: On", Harness.Text("mSettingCanvasSoundText"));
-		Assert.Equal("Music: On", Harness.Text("mSettingCanvasMusicText"));
+		Assert.Equal("Turn Sound Off", Harness.Text("mSettingCanvasSoundText"));
+		Assert.Equal("Turn Music On", Harness.Text("mSettingCanvasMusicText"));
 		Assert.Equal("bkg/0", Sprite("mBkgImage"));
-		Home("_SOUND_=1,_MUSIC_=1,_BKG_INDEX_=3");
+		Home("_SOUND_=0,_MUSIC_=1,_BKG_INDEX_=3");
 		R("click mSettingButton");
-		Assert.Equal("Sound: Off", Harness.Text("mSettingCanvasSoundText"));
-		Assert.Equal("Music: Off", Harness.Text("mSettingCanvasMusicText"));
+		Assert.Equal("Turn Sound On", Harness.Text("mSettingCanvasSoundText"));
+		Assert.Equal("Turn Music Off", Harness.Text("mSettingCanvasMusicText"));
 		Assert.Equal("bkg/3", Sprite("mBkgImage"));
 		Assert.True(On("3/Selected") && !On("0/Selected"));
 	}
@@ -60,18 +60,20 @@ public class UGUIAppTests
 		Home();
 		R("click mSettingButton", "wait 0.5", "click mSettingCanvasSoundButton", "click mSettingCanvasMusicButton");
 		AudioSource music = LMMonoSignleton<SoundManager>.GetInstance().GetComponent<AudioSource>();
-		Assert.Equal(1, P("_SOUND_"));
-		Assert.Equal("Sound: Off", Harness.Text("mSettingCanvasSoundText"));
-		Assert.Equal(1, P("_MUSIC_"));
-		Assert.Equal("Music: Off", Harness.Text("mSettingCanvasMusicText"));
-		Assert.False(music.mute);
-		R("click mSettingCanvasSoundButton", "click mSettingCanvasMusicButton");
 		Assert.Equal(0, P("_SOUND_"));
-		Assert.Equal("Sound: On", Harness.Text("mSettingCanvasSoundText"));
+		Assert.Equal("Turn Sound On", Harness.Text("mSettingCanvasSoundText"));
+		Assert.Equal(1, P("_MUSIC_"));
+		Assert.Equal("Turn Music Off", Harness.Text("mSettingCanvasMusicText"));
+		Assert.False(music.mute);
+		string strAbout = R("click mSettingCanvasAboutButton");
+		Assert.Contains("OpenURL https://www.sudoku-app.example", strAbout);
+		Assert.DoesNotContain("PlaySound", strAbout);
+		R("click mSettingCanvasSoundButton", "click mSettingCanvasMusicButton");
+		Assert.Equal(1, P("_SOUND_"));
+		Assert.Equal("Turn Sound Off", Harness.Text("mSettingCanvasSoundText"));
 		Assert.Equal(0, P("_MUSIC_"));
-		Assert.Equal("Music: On", Harness.Text("mSettingCanvasMusicText"));
+		Assert.Equal("Turn Music On", Harness.Text("mSettingCanvasMusicText"));
 		Assert.True(music.mute);
-		Assert.Contains("OpenURL https://www.sudoku-app.example", R("click mSettingCanvasAboutButton"));
 		R("click mSettingCanvasCloseButton", "wait 0.5");
 		Assert.False(On("mSettingCanvas"));
 	}

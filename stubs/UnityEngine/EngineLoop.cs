@@ -248,7 +248,6 @@ namespace UnityEngine
 			copy.name = src.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
-			if (!Building && copy.activeInHierarchy) Build(() => { });
 			WakeTree(copy);
 			return original is GameObject ? copy : map[original];
 		}

@@ -22,8 +22,7 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Vector3 v && this == v; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
@@ -83,11 +82,9 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random mRandom = new System.Random();
-		public static void InitState(int seed) { mRandom = new System.Random(seed); }
+		static readonly System.Random mRandom = new System.Random();
 		public static int Range(int minInclusive, int maxExclusive) { return maxExclusive <= minInclusive ? minInclusive : mRandom.Next(minInclusive, maxExclusive); }
 		public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (float)mRandom.NextDouble() * (maxInclusive - minInclusive); }
-		public static float value { get { return (float)mRandom.NextDouble(); } }
 	}
 
 	/// <summary>Frames run at a fixed step.</summary>

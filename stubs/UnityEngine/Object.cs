@@ -86,7 +86,8 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>()
 		{
 			T found = GetComponent<T>();
-			for (int i = 0; found == null && i < transform.childCount; i++) found = transform.GetChild(i).gameObject.GetComponentInChildren<T>();
+			for (int i = 0; found == null && i < transform.childCount; i++)
+				if (transform.GetChild(i).gameObject.activeInHierarchy) found = transform.GetChild(i).gameObject.GetComponentInChildren<T>();
 			return found;
 		}
 
@@ -132,8 +133,6 @@ namespace UnityEngine
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
 	}
 
 	public class Behaviour : Component

@@ -2,6 +2,7 @@
 // standard input and prints a text picture of the screen.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -21,7 +22,7 @@ public static class Program
 		Scenes.Register();
 		SceneManager.LoadSceneAsync(args.Length > 0 ? args[0] : "UGUIBoot");
 		EngineLoop.Run(0.1f);
-		Console.WriteLine("Scene " + EngineLoop.SceneName + ". Commands: show, click NAME, type NAME TEXT, send NAME METHOD [ARGS], scroll NAME DX DY, wait SECONDS, quit");
+		Console.WriteLine("Scene " + EngineLoop.SceneName + ". Commands: show, click NAME, type NAME TEXT, send NAME METHOD [ARGS], scroll NAME DX DY, wait SECONDS, resize W H, quit");
 		string strLine;
 		while ((strLine = Console.ReadLine()) != null && strLine.Trim() != "quit")
 		{
@@ -37,13 +38,14 @@ public static class Program
 		List<string> words = Regex.Matches(strLine, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
 		string strVerb = words[0];
 		if (strVerb == "show") return Show();
-		if (strVerb == "wait") { EngineLoop.Run(float.Parse(words[1])); return ""; }
+		if (strVerb == "wait") { EngineLoop.Run(Number(words[1])); return ""; }
+		if (strVerb == "resize") { Screen.SetResolution(int.Parse(words[1]), int.Parse(words[2]), false); EngineLoop.Frame(); return ""; }
 		GameObject target = words.Count > 1 ? Find(words[1]) ?? (strVerb == "send" ? Find(words[1], true) : null) : null;
 		if (strVerb == "click" && target == null && GUILayout.mLabels.Contains(words[1])) GUILayout.Click(words[1]);
 		else if (target == null) return "No active object " + (words.Count > 1 ? words[1] : "") + "\n";
 		else if (strVerb == "click") Click(target);
 		else if (strVerb == "type") target.GetComponent<InputField>().text = string.Join(" ", words.Skip(2));
-		else if (strVerb == "scroll") target.GetComponent<ScrollRect>().Scroll(new Vector2(float.Parse(words[2]), float.Parse(words[3])));
+		else if (strVerb == "scroll") target.GetComponent<ScrollRect>().Scroll(new Vector2(Number(words[2]), Number(words[3])));
 		else if (strVerb == "send") Send(target, words[2], words.Skip(3).ToList());
 		else return "Unknown command " + strVerb + "\n";
 		EngineLoop.Frame();
@@ -77,10 +79,13 @@ public static class Program
 	static object Convert(string strArg, Type type)
 	{
 		if (type.IsEnum) return Enum.Parse(type, strArg);
-		if (type == typeof(Vector3)) { float[] f = strArg.Split(',').Select(float.Parse).ToArray(); return new Vector3(f[0], f[1], f[2]); }
+		if (type == typeof(Vector3)) { float[] f = strArg.Split(',').Select(Number).ToArray(); return new Vector3(f[0], f[1], f[2]); }
 		if (strArg.StartsWith("{")) return JsonConvert.DeserializeObject(strArg, type);
-		return System.Convert.ChangeType(strArg, type);
+		return System.Convert.ChangeType(strArg, type, CultureInfo.InvariantCulture);
 	}
+
+	/// <summary>A number as typed, whatever the system's decimal mark.</summary>
+	static float Number(string strArg) { return float.Parse(strArg, CultureInfo.InvariantCulture); }
 
 	static Delegate Logger(Type type)
 	{
@@ -135,13 +140,14 @@ public static class Program
 				case Text t: sb.Append(" \"" + t.text + "\""); break;
 				case UILabel l: sb.Append(" \"" + l.text + "\""); break;
 				case UISprite s: if (!string.IsNullOrEmpty(s.spriteName)) sb.Append(" sprite=" + s.spriteName); break;
+				case UIRoot u: sb.Append(" manualHeight=" + u.manualHeight); break;
 				case Image i: if (i.sprite != null) sb.Append(" sprite=" + i.sprite.name); break;
 				case InputField f: sb.Append(" input=\"" + f.text + "\""); break;
 				case Button _: sb.Append(" [button]"); break;
 				case ScrollRect r: sb.Append(" scroll=" + r.content.anchoredPosition); break;
 			}
 			if (c is Graphic g && g.color != Color.white) sb.Append(" color=" + g.color);
-			if (c is UIWidget w && w.alpha < 1f) sb.Append(" alpha=" + w.alpha.ToString("0.##"));
+			if (c is UIWidget w) sb.Append(" size=" + w.width + "x" + w.height + (w.alpha < 1f ? " alpha=" + w.alpha.ToString("0.##", CultureInfo.InvariantCulture) : ""));
 		}
 		if (go.transform.localPosition != Vector3.zero) sb.Append(" pos=" + go.transform.localPosition);
 		if (go.transform.localScale != Vector3.one) sb.Append(" scale=" + go.transform.localScale);

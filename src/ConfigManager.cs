@@ -14,6 +14,8 @@ public class ConfigManager : LMMonoSignleton<ConfigManager>
     }
 
     public void SaveConfig(Config config)
-    { }
+    {
+        mConfigList.Add(config);
+    }
 
 }

@@ -61,5 +61,9 @@ public class UIGameMenu : MonoBehaviour {
 
 	public void BorderAppear()
 	{
+		for(int index =0;index<mBorders.Length;index++){
+			TweenAlpha lineW = TweenAlpha.Begin( mBorders[index].gameObject, 0.2f, 1);
+			lineW.style = UITweener.Style.Once;
+		}
 	}
 }

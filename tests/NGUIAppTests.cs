@@ -138,6 +138,18 @@ public class NGUIAppTests
 	}
 
 	[Fact]
+	public void MenuBorders_FadeOutThenBackIn()
+	{
+		Harness.Start("Boot");
+		Harness.Run("send Menu BorderDisappear", "wait 0.5");
+		Assert.Equal(new[] { 0f, 0f }, new[] { Harness.Get<UISprite>("Border0").alpha, Harness.Get<UISprite>("Border1").alpha });
+		Harness.Run("send Menu BorderAppear", "wait 0.1");
+		Assert.InRange(Harness.Get<UISprite>("Border0").alpha, 0.01f, 0.99f);
+		Harness.Run("wait 0.4");
+		Assert.Equal(new[] { 1f, 1f }, new[] { Harness.Get<UISprite>("Border0").alpha, Harness.Get<UISprite>("Border1").alpha });
+	}
+
+	[Fact]
 	public void OperTips_OpenAndBackHides()
 	{
 		Harness.Start("Boot");
@@ -182,11 +194,11 @@ public class NGUIAppTests
 		Assert.Equal(new[] { 640, 1136, 640, 1136, 640 }, new[] { root.manualHeight, tools.m_realWidth, tools.m_realHeight, bkg.width, bkg.height });
 		try
 		{
-			Screen.SetResolution(2000, 640, false);
-			Harness.Run("wait 0.1");
+			Harness.Run("resize 2000 640");
 			Assert.Equal(new[] { 640, 2000, 640, 2000, 640 }, new[] { root.manualHeight, tools.m_realWidth, tools.m_realHeight, bkg.width, bkg.height });
-			Screen.SetResolution(1024, 768, false);
-			Harness.Run("wait 0.1");
+			Assert.Contains("UIRoot manualHeight=640", Harness.Run("show"));
+			Assert.Contains("Background sprite=bkg size=2000x640", Harness.Run("show"));
+			Harness.Run("resize 1024 768");
 			Assert.Equal(new[] { 852, 1136, 852, 1136, 852 }, new[] { root.manualHeight, tools.m_realWidth, tools.m_realHeight, bkg.width, bkg.height });
 			Camera cam = Harness.Get<LMUIRootScale>("UIRoot").mNGUICamera;
 			Vector3 Real(Vector3 p) { Vector3 v = tools.GetScreenPosition(cam.WorldToScreenPoint(p)); return new Vector3(System.MathF.Round(v.x), System.MathF.Round(v.y), 0f); }

@@ -153,6 +153,15 @@ public class SharedTests
 	}
 
 	[Fact]
+	public void Config_SavedEntryIsKeptInTheList()
+	{
+		Harness.Start("UGUIBoot");
+		Config config = new Config();
+		ConfigManager.GetInstance().SaveConfig(config);
+		Assert.Same(config, Assert.Single(ConfigManager.GetInstance().mConfigList));
+	}
+
+	[Fact]
 	public void Singleton_FindsOrMakesInstanceUnderRootWithoutCreateAndDestroy()
 	{
 		Harness.Start("UGUIBoot");

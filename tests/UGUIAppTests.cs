@@ -305,10 +305,15 @@ public class UGUIAppTests
 		Assert.Equal("作者：Alice", Tx(pass, "mNameText").text);
 		Assert.Equal("Flag/CN@3x", pass.Find("mFlagImage").GetComponent<Image>().sprite.name);
 		Assert.Equal("", R("click Level(Clone)#4", "wait 0.1"));
-		Assert.Contains("Scene 'Level'", R("click Level(Clone)#3", "wait 0.1"));
-		Assert.Contains("Scene 'SudokuEditer'", R("click mEditorButton", "wait 0.1"));
 		Assert.Equal("UIDownload", EngineLoop.SceneName);
-		R("click mBackButton", "wait 0.1");
+		R("click mEditorButton", "wait 0.1");
+		Assert.Equal("SudokuEditer", EngineLoop.SceneName);
+		// The editor scene is empty here: come back to the list as its contents would.
+		SceneManager.LoadSceneAsync("UIDownload");
+		R("wait 0.1", "click Level(Clone)#3", "wait 0.1");
+		Assert.Equal("Level", EngineLoop.SceneName);
+		SceneManager.LoadSceneAsync("UIDownload");
+		R("wait 0.1", "click mBackButton", "wait 0.1");
 		Assert.Equal("UIHome", EngineLoop.SceneName);
 	}
 

@@ -51,12 +51,12 @@ public class CoroutineWrapper<T>
             }
             catch (System.Exception ExpErok)
             {
-                // With no finishDelegate the exception is neither logged nor reported.
+                // The exception is always logged, and reported when there is a finishDelegate.
+                Debug.LogError("Coroutine Exceprion:" + ExpErok);
                 if (finishDelegate != null)
                 {
                     CoroutineResult cret = new CoroutineResult();
                     cret.strErrMsg = ExpErok.Message;
-                    Debug.LogError("Coroutine Exceprion:" + ExpErok);
                     finishDelegate(cret);
                 }
                 break;

@@ -43,15 +43,17 @@ public class LMUISpriteScale : MonoBehaviour
         {
             int realWidth = 0;
             int realHeight = 0;
+            int iAspectWidth = (m_rootScaleScript != null) ? m_rootScaleScript.aspectWidth : aspectWidth;
+            int iAspectHeight = (m_rootScaleScript != null) ? m_rootScaleScript.aspectHeight : aspectHeight;
             if (m_defaultAspectRatio > m_currentAspectRatio)
             {
-                realWidth = aspectWidth;
-                realHeight = Mathf.RoundToInt(aspectWidth / m_currentAspectRatio);
+                realWidth = iAspectWidth;
+                realHeight = Mathf.RoundToInt(iAspectWidth / m_currentAspectRatio);
             }
             else
             {
-                realWidth = Mathf.RoundToInt(aspectHeight * m_currentAspectRatio);
-                realHeight = aspectHeight;
+                realWidth = Mathf.RoundToInt(iAspectHeight * m_currentAspectRatio);
+                realHeight = iAspectHeight;
             }
 
             if (modifyHeight && modifyWidth)

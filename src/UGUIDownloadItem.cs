@@ -90,6 +90,7 @@ public class UGUIDownloadItem : MonoBehaviour
 	{
 		if (mCanPlay) {
 			LMMonoSignleton<SoundManager>.GetInstance().PlaySoud(enSound.KEY_BTN_TAP);
+			PlayerPrefs.SetInt("_CUR_SELECTED_USER_LEVEL_", mID);
 			SceneManager.LoadSceneAsync("Level");
 		}
 	}

@@ -204,6 +204,11 @@ public class UGUIHome : MonoBehaviour
 
         mTipsCanvas = null;
         mTipsContent = null;
+
+        if (LMMonoSignleton<AdsManager>.GetInstanceWithoutCreate() != null)
+        {
+            LMMonoSignleton<AdsManager>.GetInstanceWithoutCreate().onCompleteRewardedAdsEvent -= HandleCompleteRewardedAdsEvent;
+        }
     }
 
     private void SetBkg(int iIndex)
@@ -234,17 +239,29 @@ public class UGUIHome : MonoBehaviour
         Actor mActor = GameManager.GetActor();
         string shareText = LMMonoSignleton<LocManager>.GetInstance().GetText(enLanguage.KEY_SHARE_TEXT);
 
+        //iOS走原生的do_Share
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            do_Share("Sudoku.io", "数独专家 - " + string.Format(shareText, mActor.mRank, "https://www.taptap.com/app/65020"));
+            return;
+        }
+
         //unity的android部分代码
         AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
         AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
-        intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+        intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND")).Dispose();
 
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "数独专家 - " + string.Format(shareText, mActor.mRank, "https://www.taptap.com/app/65020" ));
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "Sudoku.io");
-        intentObject.Call<AndroidJavaObject>("setType", "text/plain");
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "数独专家 - " + string.Format(shareText, mActor.mRank, "https://www.taptap.com/app/65020" )).Dispose();
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "Sudoku.io").Dispose();
+        intentObject.Call<AndroidJavaObject>("setType", "text/plain").Dispose();
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
         currentActivity.Call("startActivity", intentObject);
+
+        currentActivity.Dispose();
+        unity.Dispose();
+        intentObject.Dispose();
+        intentClass.Dispose();
     }
 
     private void HandleBkgBtnClickEvent(GameObject obj)

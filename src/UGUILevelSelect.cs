@@ -46,7 +46,7 @@ public class UGUILevelSelect : MonoBehaviour
 			PlayerPrefs.SetInt ("_MAX_LEVEL_NUM_", iMax);
 							
 			int itemMax = 8;
-			int max = iMax / itemMax;
+			int max = (iMax + itemMax - 1) / itemMax;
 			for (int i = 0; i < max; i++) {
 
 				GameObject objPrefab 	= mCellPrefab;
@@ -63,7 +63,7 @@ public class UGUILevelSelect : MonoBehaviour
 						for (int j = 0; j < itemMax; j++) {
 							int index = i * itemMax + j;
 
-							int curLevelNum 	= iMax - index;
+							int curLevelNum 	= max * itemMax - index;
 
 							string level  = PlayerPrefs.GetString ("_LEVEL_PASS_TIME_" + curLevelNum, string.Empty);
 
@@ -72,7 +72,7 @@ public class UGUILevelSelect : MonoBehaviour
 							itemData.iLevelNum 			= curLevelNum;
 							itemData.strTime 			= level;
 							itemData.iCurLevelNum 		= curMapID;
-							mLevelSelectCell.SetDisplay (itemMax-j-1, itemData);
+							mLevelSelectCell.SetDisplay (itemMax-j-1, (curLevelNum <= iMax) ? itemData : null);
 
 						}
 					}

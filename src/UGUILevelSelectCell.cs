@@ -29,7 +29,11 @@ public class UGUILevelSelectCell : MonoBehaviour
 	public void SetDisplay(int iIndex, LevelItemData levelItem)
 	{
 		if (iIndex < mItemArray.Length) {
-			mItemArray [iIndex].SetDisplay (levelItem);
+			// 没有数据的格子（最上面一格里超出关卡数的）隐藏
+			mItemArray [iIndex].gameObject.SetActive (levelItem != null);
+			if (levelItem != null) {
+				mItemArray [iIndex].SetDisplay (levelItem);
+			}
 		}
 	}
 

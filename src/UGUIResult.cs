@@ -146,22 +146,33 @@ public class UGUIResult : MonoBehaviour
         Actor actor = GameManager.GetActor();
 		string strShareText = LMMonoSignleton<LocManager>.GetInstance().GetText (enLanguage.KEY_SHARE_TEXT);
 
+		// iOS shares through the native do_Share.
+		if (Application.platform == RuntimePlatform.IPhonePlayer) {
+			do_Share ("Sudoku.io", "数独专家 - " + string.Format(strShareText, actor.mRank, "https://www.taptap.com/app/YOUR_APP_ID"));
+			return;
+		}
+
 		// Builds an Android ACTION_SEND plain-text intent; AndroidJavaClass works only in an
 		// Android player.
 		AndroidJavaClass intentClass = new AndroidJavaClass ("android.content.Intent");
 		AndroidJavaObject intentObject = new AndroidJavaObject ("android.content.Intent");
 
-		intentObject.Call<AndroidJavaObject> ("setAction", intentClass.GetStatic<string> ("ACTION_SEND"));
+		intentObject.Call<AndroidJavaObject> ("setAction", intentClass.GetStatic<string> ("ACTION_SEND")).Dispose ();
 		// The localized share text is a format string taking the player's rank as {0} and a link
 		// as {1}.
-		intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), "数独专家 - " + string.Format(strShareText, actor.mRank, "https://www.taptap.com/app/YOUR_APP_ID"));
-		intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_SUBJECT"), "Sudoku.io");
-		intentObject.Call<AndroidJavaObject> ("setType", "text/plain");
+		intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), "数独专家 - " + string.Format(strShareText, actor.mRank, "https://www.taptap.com/app/YOUR_APP_ID")).Dispose ();
+		intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_SUBJECT"), "Sudoku.io").Dispose ();
+		intentObject.Call<AndroidJavaObject> ("setType", "text/plain").Dispose ();
 
 		AndroidJavaClass unity = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject> ("currentActivity");
 
 		// The chooser is started from Unity's current activity.
 		currentActivity.Call ("startActivity", intentObject);
+
+		currentActivity.Dispose ();
+		unity.Dispose ();
+		intentObject.Dispose ();
+		intentClass.Dispose ();
 	}
 }

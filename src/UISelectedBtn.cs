@@ -46,6 +46,7 @@ public class UISelectedBtn : MonoBehaviour
            mTweenRotation.PlayForward();
 
            mTag.gameObject.SetActive(true);
+           StopAllCoroutines();
            StartCoroutine(WaitTime(3));
        }
     }

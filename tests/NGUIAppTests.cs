@@ -207,6 +207,9 @@ public class NGUIAppTests
 			Assert.Equal(Vector3.zero, tools.GetDealScreenPositon(Vector3.zero, 100, 100, cam));
 			Assert.Equal(new Vector3(568f, 566f, 0f), Real(tools.GetTouchScreenPositon(Vector3.zero, 100, 100, cam)));
 			Assert.Equal(new Vector3(1086f, 769f, 0f), Real(tools.GetTouchScreenPositon(new Vector3(9f, 0.9f, 0f), 100, 100, cam)));
+			// Portrait: the root swaps to 640x1136 and the background follows the root's aspect.
+			Harness.Run("resize 768 1024");
+			Assert.Equal(new[] { 1136, 852, 1136 }, new[] { root.manualHeight, bkg.width, bkg.height });
 		}
 		finally { Screen.SetResolution(1136, 640, false); }
 	}

@@ -211,6 +211,19 @@ public class UGUIAppTests
 	}
 
 	[Fact]
+	public void LevelList_CountNotAMultipleOfEightKeepsEveryLevel()
+	{
+		Harness.Start("UGUIBoot");
+		Resources.Register("lv/lv", new TextAsset("{\"lv_cnt\": 20}"));
+		PlayerPrefs.SetInt("_CUR_LEVEL_", 10);
+		Load("UIHome");
+		Transform top = T("LevelSelect/mRoot").GetChild(0);
+		Assert.Equal(3, T("LevelSelect/mRoot").childCount);
+		Assert.True(On("1") && On("20") && top.GetChild(3).gameObject.activeSelf && !top.GetChild(4).gameObject.activeSelf);
+		Assert.Equal(-700f, T("LevelSelect/mRoot").localPosition.y);
+	}
+
+	[Fact]
 	public void ChooseLevel_UnlockedLoadsSudokuLockedDoesNothing()
 	{
 		Home();
@@ -312,6 +325,7 @@ public class UGUIAppTests
 		SceneManager.LoadSceneAsync("UIDownload");
 		R("wait 0.1", "click Level(Clone)#3", "wait 0.1");
 		Assert.Equal("Level", EngineLoop.SceneName);
+		Assert.Equal(2, P("_CUR_SELECTED_USER_LEVEL_"));
 		SceneManager.LoadSceneAsync("UIDownload");
 		R("wait 0.1", "click mBackButton", "wait 0.1");
 		Assert.Equal("UIHome", EngineLoop.SceneName);

@@ -6,11 +6,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class AndroidJavaClass
+	public class AndroidJavaClass : IDisposable
 	{
 		private readonly string mClassName;
 
 		public AndroidJavaClass(string className) { mClassName = className; }
+
+		/// <summary>Off the device there is no Java reference to release.</summary>
+		public void Dispose() { }
 
 		public T GetStatic<T>(string fieldName)
 		{
@@ -26,7 +29,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		/// <summary>The intent the last startActivity was given.</summary>
 		public static AndroidJavaObject lastStartedIntent;
@@ -55,5 +58,8 @@ namespace UnityEngine
 		}
 
 		public void Call(string methodName, params object[] args) { Call<object>(methodName, args); }
+
+		/// <summary>Off the device there is no Java reference to release.</summary>
+		public void Dispose() { }
 	}
 }

@@ -238,11 +238,12 @@ public class UGUIHome : MonoBehaviour
     {
         Actor mActor = GameManager.GetActor();
         string shareText = LMMonoSignleton<LocManager>.GetInstance().GetText(enLanguage.KEY_SHARE_TEXT);
+        string strMsg = "数独专家 - " + string.Format(shareText, mActor.mRank, "https://www.taptap.com/app/65020");
 
         //iOS走原生的do_Share
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            do_Share("Sudoku.io", "数独专家 - " + string.Format(shareText, mActor.mRank, "https://www.taptap.com/app/65020"));
+            do_Share("Sudoku.io", strMsg);
             return;
         }
 
@@ -251,7 +252,7 @@ public class UGUIHome : MonoBehaviour
         AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
         intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND")).Dispose();
 
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "数独专家 - " + string.Format(shareText, mActor.mRank, "https://www.taptap.com/app/65020" )).Dispose();
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), strMsg).Dispose();
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "Sudoku.io").Dispose();
         intentObject.Call<AndroidJavaObject>("setType", "text/plain").Dispose();
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

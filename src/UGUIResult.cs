@@ -145,10 +145,13 @@ public class UGUIResult : MonoBehaviour
 
         Actor actor = GameManager.GetActor();
 		string strShareText = LMMonoSignleton<LocManager>.GetInstance().GetText (enLanguage.KEY_SHARE_TEXT);
+		// The localized share text is a format string taking the player's rank as {0} and a link
+		// as {1}.
+		string strMsg = "数独专家 - " + string.Format(strShareText, actor.mRank, "https://www.taptap.com/app/YOUR_APP_ID");
 
 		// iOS shares through the native do_Share.
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
-			do_Share ("Sudoku.io", "数独专家 - " + string.Format(strShareText, actor.mRank, "https://www.taptap.com/app/YOUR_APP_ID"));
+			do_Share ("Sudoku.io", strMsg);
 			return;
 		}
 
@@ -158,9 +161,7 @@ public class UGUIResult : MonoBehaviour
 		AndroidJavaObject intentObject = new AndroidJavaObject ("android.content.Intent");
 
 		intentObject.Call<AndroidJavaObject> ("setAction", intentClass.GetStatic<string> ("ACTION_SEND")).Dispose ();
-		// The localized share text is a format string taking the player's rank as {0} and a link
-		// as {1}.
-		intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), "数独专家 - " + string.Format(strShareText, actor.mRank, "https://www.taptap.com/app/YOUR_APP_ID")).Dispose ();
+		intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), strMsg).Dispose ();
 		intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_SUBJECT"), "Sudoku.io").Dispose ();
 		intentObject.Call<AndroidJavaObject> ("setType", "text/plain").Dispose ();
 

@@ -10,7 +10,7 @@ public class LMMonoSignleton<T> : MonoBehaviour where T : Component
 
     public static bool HasInstance()
     {
-        return LMMonoSignleton<T>._instance != null;
+        return _instance != null;
     }
 
     /// <summary>
@@ -20,25 +20,25 @@ public class LMMonoSignleton<T> : MonoBehaviour where T : Component
     /// </summary>
     public static T GetInstance()
     {
-        if (LMMonoSignleton<T>._instance == null)
+        if (_instance == null)
         {
             // Inactive objects are not found by this lookup.
-            LMMonoSignleton<T>._instance = FindObjectOfType(typeof(T)) as T;
-            if (LMMonoSignleton<T>._instance == null)
+            _instance = FindObjectOfType(typeof(T)) as T;
+            if (_instance == null)
             {
                 GameObject obj = new GameObject(typeof(T).Name);
                 DontDestroyOnLoad(obj);
-                LMMonoSignleton<T>._instance = obj.AddComponent<T>();
+                _instance = obj.AddComponent<T>();
 
                 GameObject MonoSingletonRootGo = GameObject.Find("MonoSingletonRoot");
                 if (MonoSingletonRootGo != null)
                 {
                     obj.transform.parent = MonoSingletonRootGo.transform;
                 }
-                LMMonoSignleton<T>._attachGameObject = obj;
+                _attachGameObject = obj;
             }
         }
-        return LMMonoSignleton<T>._instance;
+        return _instance;
     }
 
     /// <summary>
@@ -46,11 +46,11 @@ public class LMMonoSignleton<T> : MonoBehaviour where T : Component
     /// </summary>
     public static T GetInstanceWithoutCreate()
     {
-        if (LMMonoSignleton<T>._instance == null) {
-            LMMonoSignleton<T>._instance = FindObjectOfType(typeof(T)) as T;
+        if (_instance == null) {
+            _instance = FindObjectOfType(typeof(T)) as T;
         }
 
-		return LMMonoSignleton<T>._instance;
+		return _instance;
 	}
 
     /// <summary>
@@ -59,18 +59,18 @@ public class LMMonoSignleton<T> : MonoBehaviour where T : Component
     public static void DestroyInstance()
     {
         // Only if the instance is not null.
-        if (LMMonoSignleton<T>._instance != null)
+        if (_instance != null)
         {
-            GameObject.Destroy(LMMonoSignleton<T>._instance.gameObject);
+            GameObject.Destroy(_instance.gameObject);
         }
 
         // Set the instance to null
-        LMMonoSignleton<T>._instance = null;
+        _instance = null;
 
         //kill the attach game object
-        if (LMMonoSignleton<T>._attachGameObject != null)
-            GameObject.Destroy(LMMonoSignleton<T>._attachGameObject);
+        if (_attachGameObject != null)
+            GameObject.Destroy(_attachGameObject);
 
-        LMMonoSignleton<T>._attachGameObject = null;
+        _attachGameObject = null;
     }
 }

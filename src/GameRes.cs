@@ -30,8 +30,7 @@ public class GameRes : LMMonoSignleton<GameRes>
         // T is the protobuf table type and needs a public mSzDataList property holding a List<U>.
         // Data is keyed by U, so a later table with the same U replaces the earlier one unless
         // mergeSameKey is set.
-        UnityEngine.Object obj = Resources.Load(strTableName);
-        TextAsset asset = obj as TextAsset;
+        TextAsset asset = Resources.Load(strTableName) as TextAsset;
         if (asset != null)
         {
             byte[] buffer = asset.bytes;

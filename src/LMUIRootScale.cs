@@ -61,7 +61,7 @@ public class LMUIRootScale : MonoBehaviour
 
         float rootRatio = aspectWidth * 1f / aspectHeight;
         float currentRatio = Screen.width * 1f / Screen.height;
-        int higth = 0; ;
+        int higth = 0;
         if (useRealScreen)
         {
             if (rootRatio > currentRatio)

@@ -53,18 +53,12 @@ public class LMUITools : MonoBehaviour
 
     public Vector3 GetScreenPosition(Vector3 vPos)
     {
-        Vector3 vtrPos = new Vector3();
-        vtrPos = new Vector3(vPos.x * (m_realWidth / m_width * 1f), vPos.y * (m_realHeight / m_height * 1f));
-
-        return vtrPos;
+        return new Vector3(vPos.x * (m_realWidth / m_width * 1f), vPos.y * (m_realHeight / m_height * 1f));
     }
 
     public Vector3 SetScreenPosition(Vector3 vPos)
     {
-        Vector3 vtrPos = new Vector3();
-        vtrPos = new Vector3(vPos.x * (m_width / m_realWidth * 1f), vPos.y * (m_height / m_realHeight * 1f));
-
-        return vtrPos;
+        return new Vector3(vPos.x * (m_width / m_realWidth * 1f), vPos.y * (m_height / m_realHeight * 1f));
     }
 
     public Vector3 GetDealScreenPositon(Vector3 vtrPos, int iWidth, int iHeight, Camera camera)
@@ -76,16 +70,13 @@ public class LMUITools : MonoBehaviour
 
         vtr2Pos.z = 0;
 
-        int iDeltaWidth = iWidth;
-        int iDeltaHeight = iHeight;
-
-        if (vtr2Pos.x - iDeltaWidth / 2.0f < 0)
+        if (vtr2Pos.x - iWidth / 2.0f < 0)
         {
-            fDeltaX = iDeltaWidth / 2.0f;
+            fDeltaX = iWidth / 2.0f;
         }
-        else if (vtr2Pos.x + iDeltaWidth / 2.0f > m_realWidth)
+        else if (vtr2Pos.x + iWidth / 2.0f > m_realWidth)
         {
-            fDeltaX = m_realWidth - iDeltaWidth / 2.0f;
+            fDeltaX = m_realWidth - iWidth / 2.0f;
         }
         else
         {

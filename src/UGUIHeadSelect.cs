@@ -66,7 +66,7 @@ public class UGUIHeadSelect : MonoBehaviour
 		int iCount = 15;
 		for (int i = 0; i < iCount; i++)
 		{
-			GameObject newObj = GameObject.Instantiate (mPrefabItem) as GameObject;
+			GameObject newObj = GameObject.Instantiate (mPrefabItem);
 			if (newObj != null)
 			{
 				newObj.transform.parent = mRootObj.transform;

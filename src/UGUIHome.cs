@@ -269,8 +269,7 @@ public class UGUIHome : MonoBehaviour
     {
         LMMonoSignleton<SoundManager>.GetInstance().PlaySoud(enSound.KEY_BTN_TAP);
 
-        int iIndex = int.Parse(obj.name);
-        _Index_Temp = iIndex;
+        _Index_Temp = int.Parse(obj.name);
 
         int iGive = PlayerPrefs.GetInt("_GIVE_ADS_SETTING_BKG_", 0); // 1 则是已经看过视频广告了
         if (iGive == 1)

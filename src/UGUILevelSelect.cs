@@ -49,8 +49,7 @@ public class UGUILevelSelect : MonoBehaviour
 			int max = (iMax + itemMax - 1) / itemMax;
 			for (int i = 0; i < max; i++) {
 
-				GameObject objPrefab 	= mCellPrefab;
-				GameObject obj			= Instantiate (objPrefab);
+				GameObject obj			= Instantiate (mCellPrefab);
 
 				if (obj != null) {
 

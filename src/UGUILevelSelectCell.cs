@@ -57,7 +57,6 @@ public class UGUILevelSelectCell : MonoBehaviour
 
 
 		}
-		string objName 		= "Cell " + idx.ToString ();
-		gameObject.name 	= objName;
+		gameObject.name 	= "Cell " + idx.ToString ();
 	}
 }

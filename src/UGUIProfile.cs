@@ -87,7 +87,7 @@ public class UGUIProfile : MonoBehaviour
 		int icount = flagList.Count;
 		for (int i = 0; i < icount; i++)
 		{
-			GameObject newObj = GameObject.Instantiate (mPrefabItem) as GameObject;
+			GameObject newObj = GameObject.Instantiate (mPrefabItem);
 			if (newObj != null)
 			{
 				newObj.transform.parent = mRootObj.transform;

@@ -100,7 +100,7 @@ public class UGUIRank : MonoBehaviour
 		int icount = rankList.Count;
 		for (int i = 0; i < icount; i++)
 		{
-			GameObject newObj = GameObject.Instantiate (mPrefabItem) as GameObject;
+			GameObject newObj = GameObject.Instantiate (mPrefabItem);
 			if (newObj != null)
 			{
 				newObj.transform.parent = mRootObj.transform;

@@ -26,10 +26,10 @@ public struct EventElement
 public class GlobalEventManager : LMMonoSignleton<GlobalEventManager>
 {
     /// <summary>
-    /// Fixed at 12 slots, so event IDs must be 0 to 11. Any other ID throws
+    /// One slot per id below EVENT_GLOBAL_END, so event IDs must be 0 to 11. Any other ID throws
     /// IndexOutOfRangeException.
     /// </summary>
-    private EventElement[] mEventServerArray = new EventElement[12];
+    private EventElement[] mEventServerArray = new EventElement[(int)GlobalEventDef.EVENT_GLOBAL_END];
     
     public GlobalEventManager()
     { }

@@ -45,8 +45,7 @@ public class UGUILevelSelect : MonoBehaviour
 			iMax = lvJosn.lv_cnt;
 			PlayerPrefs.SetInt ("_MAX_LEVEL_NUM_", iMax);
 							
-			int itemMax = 8;
-			int max = (iMax + itemMax - 1) / itemMax;
+			int max = (iMax + mItemCnt - 1) / mItemCnt;
 			for (int i = 0; i < max; i++) {
 
 				GameObject obj			= Instantiate (mCellPrefab);
@@ -59,10 +58,10 @@ public class UGUILevelSelect : MonoBehaviour
 
 					UGUILevelSelectCell mLevelSelectCell 		= obj.GetComponent<UGUILevelSelectCell> ();
 					if (mLevelSelectCell != null) {
-						for (int j = 0; j < itemMax; j++) {
-							int index = i * itemMax + j;
+						for (int j = 0; j < mItemCnt; j++) {
+							int index = i * mItemCnt + j;
 
-							int curLevelNum 	= max * itemMax - index;
+							int curLevelNum 	= max * mItemCnt - index;
 
 							string level  = PlayerPrefs.GetString ("_LEVEL_PASS_TIME_" + curLevelNum, string.Empty);
 
@@ -71,7 +70,7 @@ public class UGUILevelSelect : MonoBehaviour
 							itemData.iLevelNum 			= curLevelNum;
 							itemData.strTime 			= level;
 							itemData.iCurLevelNum 		= curMapID;
-							mLevelSelectCell.SetDisplay (itemMax-j-1, (curLevelNum <= iMax) ? itemData : null);
+							mLevelSelectCell.SetDisplay (mItemCnt-j-1, (curLevelNum <= iMax) ? itemData : null);
 
 						}
 					}
@@ -83,8 +82,8 @@ public class UGUILevelSelect : MonoBehaviour
 		if (scrollRect != null) {
 			Transform contentTrans = scrollRect.content.transform;
 			if (contentTrans != null) {
-				int cnt = curMapID / 8;
-				int remain = curMapID - cnt * 8;
+				int cnt = curMapID / mItemCnt;
+				int remain = curMapID - cnt * mItemCnt;
 				if (remain > 0) {
 					cnt += 1;
 				}

@@ -49,14 +49,14 @@ public class CoroutineWrapper<T>
                     }
                 }
             }
-            catch (System.Exception ExpErok)
+            catch (System.Exception ex)
             {
                 // The exception is always logged, and reported when there is a finishDelegate.
-                Debug.LogError("Coroutine Exceprion:" + ExpErok);
+                Debug.LogError("Coroutine Exceprion:" + ex);
                 if (finishDelegate != null)
                 {
                     CoroutineResult cret = new CoroutineResult();
-                    cret.strErrMsg = ExpErok.Message;
+                    cret.strErrMsg = ex.Message;
                     finishDelegate(cret);
                 }
                 break;

@@ -38,7 +38,7 @@ public class GameRes : LMMonoSignleton<GameRes>
             T table = ProtoBuf.Serializer.Deserialize<T>(rootStream);
             // If T has no mSzDataList property this is null and the next line throws.
             PropertyInfo info = typeof(T).GetProperty("mSzDataList");
-            object oj = info.GetValue(table, new object[] { });
+            object szDataList = info.GetValue(table, new object[] { });
 
             //判断合并key
             if (mGameResDataBase.ContainsKey(typeof(U)) && mergeSameKey)
@@ -47,7 +47,7 @@ public class GameRes : LMMonoSignleton<GameRes>
                 // GetData see the new rows.
                 List<U> dataList = null;
                 System.Object gameDataBase = null;
-                 List<U> getList = oj as List<U>;
+                 List<U> getList = szDataList as List<U>;
                 if (mGameResDataBase.TryGetValue(typeof(U), out gameDataBase))
                 {
                     dataList = gameDataBase as List<U>;
@@ -60,7 +60,7 @@ public class GameRes : LMMonoSignleton<GameRes>
             else 
             {
                 // Stored as is. If it is not a List<U>, GetData<U> returns null.
-                mGameResDataBase[typeof(U)] = oj;
+                mGameResDataBase[typeof(U)] = szDataList;
             }
         }
         else

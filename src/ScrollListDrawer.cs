@@ -3,17 +3,17 @@ using UnityEngine.UI;
 
 
 public class ScrollListDrawer : MonoBehaviour {
-    UGUIWrapContent infinityGridLayoutGroup;
+    UGUIWrapContent mWrapContent;
     /// <summary>
     /// Starting item count; the debug button adds one per press.
     /// </summary>
     private int amount = 10;
 	
     void Start () {
-        infinityGridLayoutGroup = transform.GetComponent<UGUIWrapContent>();
+        mWrapContent = transform.GetComponent<UGUIWrapContent>();
 
-        infinityGridLayoutGroup.SetAmount(amount);
-        infinityGridLayoutGroup.updateChildrenCallback = UpdateChildrenCallback;
+        mWrapContent.SetAmount(amount);
+        mWrapContent.updateChildrenCallback = UpdateChildrenCallback;
     }
 
     //debug
@@ -22,7 +22,7 @@ public class ScrollListDrawer : MonoBehaviour {
         if (GUILayout.Button("Add one item"))
         {
             // Increments the field first, then passes the new count.
-            infinityGridLayoutGroup.SetAmount(amount += 1);
+            mWrapContent.SetAmount(amount += 1);
         }
     }
 

@@ -23,12 +23,12 @@ public class SoundManager : LMMonoSignleton<SoundManager>
 
 	public LMGame.SoundItem GetSoundItem(enSound iID)
 	{
-		LMGame.SoundItem mSoudItem = null;
+		LMGame.SoundItem soundItem = null;
 		if (mSoundItemDic.ContainsKey (iID))
 		{
-			mSoundItemDic.TryGetValue (iID, out mSoudItem);
+			mSoundItemDic.TryGetValue (iID, out soundItem);
 		}
-		return mSoudItem;
+		return soundItem;
 	}
 	/// <summary>
 	/// 播放音效
@@ -55,10 +55,10 @@ public class SoundManager : LMMonoSignleton<SoundManager>
 	AudioClip	GetAudioClip(enSound soundID)
 	{
 		AudioClip clip = null;
-		LMGame.SoundItem mSoudItem = GetSoundItem (soundID);
-		if (mSoudItem != null) 
+		LMGame.SoundItem soundItem = GetSoundItem (soundID);
+		if (soundItem != null) 
 		{
-			UnityEngine.Object obj = Resources.Load ("Sound/" + mSoudItem.mValue);
+			UnityEngine.Object obj = Resources.Load ("Sound/" + soundItem.mValue);
 			if (obj != null) 
 			{
 				clip = obj as AudioClip;

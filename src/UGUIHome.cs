@@ -236,9 +236,9 @@ public class UGUIHome : MonoBehaviour
 
     private void HandleShareEvent()
     {
-        Actor mActor = GameManager.GetActor();
+        Actor actor = GameManager.GetActor();
         string shareText = LMMonoSignleton<LocManager>.GetInstance().GetText(enLanguage.KEY_SHARE_TEXT);
-        string strMsg = "数独专家 - " + string.Format(shareText, mActor.mRank, "https://www.taptap.com/app/65020");
+        string strMsg = "数独专家 - " + string.Format(shareText, actor.mRank, "https://www.taptap.com/app/65020");
 
         //iOS走原生的do_Share
         if (Application.platform == RuntimePlatform.IPhonePlayer)

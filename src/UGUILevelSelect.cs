@@ -56,8 +56,8 @@ public class UGUILevelSelect : MonoBehaviour
 					obj.transform.localPosition 	= Vector3.zero;
 					obj.transform.localScale 		= new Vector3 (1.0f, 1.0f, 1.0f);
 
-					UGUILevelSelectCell mLevelSelectCell 		= obj.GetComponent<UGUILevelSelectCell> ();
-					if (mLevelSelectCell != null) {
+					UGUILevelSelectCell levelSelectCell 		= obj.GetComponent<UGUILevelSelectCell> ();
+					if (levelSelectCell != null) {
 						for (int j = 0; j < mItemCnt; j++) {
 							int index = i * mItemCnt + j;
 
@@ -70,7 +70,7 @@ public class UGUILevelSelect : MonoBehaviour
 							itemData.iLevelNum 			= curLevelNum;
 							itemData.strTime 			= level;
 							itemData.iCurLevelNum 		= curMapID;
-							mLevelSelectCell.SetDisplay (mItemCnt-j-1, (curLevelNum <= iMax) ? itemData : null);
+							levelSelectCell.SetDisplay (mItemCnt-j-1, (curLevelNum <= iMax) ? itemData : null);
 
 						}
 					}

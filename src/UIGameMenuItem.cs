@@ -13,9 +13,9 @@ public class UIGameMenuItem : MonoBehaviour {
         
 		int realWidth = LMUITools.Instance.m_realWidth;
 		
-		UISprite mSprite = transform.GetComponent<UISprite>(); 
-		if (mSprite != null) {
-			mSprite.width =realWidth;	
+		UISprite sprite = transform.GetComponent<UISprite>(); 
+		if (sprite != null) {
+			sprite.width =realWidth;	
 		}
 		
 		if (mGameMenuItemType == enGameMenuItemType.StartGame||

@@ -24,7 +24,6 @@ public class UGUIAnimationValue : MonoBehaviour
 
 
 
-	[HideInInspector]
 	public	delegate void 	HandleAnimationEvent(UGUIAnimationValue animationValue ,AnimationContext context);
 	
 	private void Start()

@@ -196,8 +196,9 @@ public class NGUIAppTests
 		{
 			Harness.Run("resize 2000 640");
 			Assert.Equal(new[] { 640, 2000, 640, 2000, 640 }, new[] { root.manualHeight, tools.m_realWidth, tools.m_realHeight, bkg.width, bkg.height });
-			Assert.Contains("UIRoot manualHeight=640", Harness.Run("show"));
-			Assert.Contains("Background sprite=bkg size=2000x640", Harness.Run("show"));
+			string strShow = Harness.Run("show");
+			Assert.Contains("UIRoot manualHeight=640", strShow);
+			Assert.Contains("Background sprite=bkg size=2000x640", strShow);
 			Harness.Run("resize 1024 768");
 			Assert.Equal(new[] { 852, 1136, 852, 1136, 852 }, new[] { root.manualHeight, tools.m_realWidth, tools.m_realHeight, bkg.width, bkg.height });
 			Camera cam = Harness.Get<LMUIRootScale>("UIRoot").mNGUICamera;
